@@ -55,7 +55,7 @@ public class TakeDown : MonoBehaviour {
 
 
 	public void TakeDownOne () {
-		
+		StartInteraction();
 	}
 
 	void Update(){

@@ -1,0 +1,6 @@
+public enum AttackAnimationPlaying {
+	none,
+	high,
+	mid,
+	block
+}

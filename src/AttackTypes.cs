@@ -1,0 +1,5 @@
+public enum AttackTypes {
+	NONE,
+	THRUST_HIGH,
+	THRUST_MID
+}

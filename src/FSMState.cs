@@ -1,0 +1,5 @@
+public enum FSMState {
+	MoveAround,
+	ChasePlayer,
+	TakeDown
+}
