@@ -82,6 +82,7 @@ public class TakeDown : MonoBehaviour {
 	/// cancelInteraction.
 	/// </summary>
 	void StartInteraction() {
+		if(playerFsm.currentState == FSMState.TakeDown) return;
 		StartCoroutine(startInteraction());
 		fullBodyIK.solver.IKPositionWeight = 1;
 	}
@@ -217,32 +218,32 @@ public class TakeDown : MonoBehaviour {
 		
 		BipedIK enemyBipedIK = enemyFsm.GetComponent<BipedIK>();
 
-		// These tweens run from 0 to 0, so enemy weights drop to zero at once.
-		DOTween.To(enemyBipedIK.solvers.lookAt.SetIKPositionWeight, 0, 0, 0.3f);
+		// These tweens fade the enemy weights from where they are to zero.
+		DOTween.To(enemyBipedIK.solvers.lookAt.SetIKPositionWeight, enemyBipedIK.solvers.lookAt.IKPositionWeight, 0, 0.3f);
 		if(leftLegEnemy) {
 			enemyBipedIK.solvers.leftFoot.target = leftLegEnemy;
-			DOTween.To(enemyBipedIK.solvers.leftFoot.SetIKPositionWeight, 0, 0, 0.4f);
+			DOTween.To(enemyBipedIK.solvers.leftFoot.SetIKPositionWeight, enemyBipedIK.solvers.leftFoot.IKPositionWeight, 0, 0.4f);
 		}
 
 		if(rightLegEnemy) {
 			enemyBipedIK.solvers.rightFoot.target = rightLegEnemy;
-			DOTween.To(enemyBipedIK.solvers.rightFoot.SetIKPositionWeight, 0, 0, 0.4f);
+			DOTween.To(enemyBipedIK.solvers.rightFoot.SetIKPositionWeight, enemyBipedIK.solvers.rightFoot.IKPositionWeight, 0, 0.4f);
 		}
 
 		//Hands
 		if(rightHandEnemy){
 			LimbIK limbRightHand = rightHandEnemy.GetComponent<LimbIK>();
-			DOTween.To(limbRightHand.solver.SetIKPositionWeight, 0, 0, 0.3f);
-			DOTween.To(limbRightHand.solver.SetIKRotationWeight, 0, 0, 0.3f);
+			DOTween.To(limbRightHand.solver.SetIKPositionWeight, limbRightHand.solver.IKPositionWeight, 0, 0.3f);
+			DOTween.To(limbRightHand.solver.SetIKRotationWeight, limbRightHand.solver.IKRotationWeight, 0, 0.3f);
 		}
 		if(leftHandEnemy){
 			LimbIK limbLeftHand = leftHandEnemy.GetComponent<LimbIK>();
-			DOTween.To(limbLeftHand.solver.SetIKPositionWeight, 0, 0, 0.3f);
-			DOTween.To(limbLeftHand.solver.SetIKRotationWeight, 0, 0, 0.3f);
+			DOTween.To(limbLeftHand.solver.SetIKPositionWeight, limbLeftHand.solver.IKPositionWeight, 0, 0.3f);
+			DOTween.To(limbLeftHand.solver.SetIKRotationWeight, limbLeftHand.solver.IKRotationWeight, 0, 0.3f);
 		}
 		if(bodyEnemy) {
 			enemyBipedIK.solvers.spine.target = bodyEnemy;
-			DOTween.To(enemyBipedIK.solvers.spine.SetIKPositionWeight, 0, 0, 0.2f);
+			DOTween.To(enemyBipedIK.solvers.spine.SetIKPositionWeight, enemyBipedIK.solvers.spine.IKPositionWeight, 0, 0.2f);
 		}
 		// Animator flags and camera are reset after the short wait, once IK release has started.
 		yield return new WaitForSeconds(0.1f);

@@ -19,6 +19,7 @@ public class TakedownTests {
 		Scene.Run(Scene.FrameTime);
 		Assert.Equal((FSMState.TakeDown, FSMState.TakeDown), (player.currentState, enemy.currentState));
 		Assert.Equal(scene.takeDown.rightHand, scene.player.GetComponent<InteractionSystem>().interactions[FullBodyBipedEffector.RightHand]);
+		Engine.Click("Pick Up Ball");
 
 		Scene.Run(0.5f);
 		Assert.True(scene.takeDownCamera.activeSelf);
@@ -29,8 +30,9 @@ public class TakedownTests {
 		Scene.Run(1);
 		Assert.Equal(0.5f, enemyIK.solvers.lookAt.IKPositionWeight, 1);
 
-		Scene.Run(19.5f);
+		Scene.Run(20);
 		float x = scene.player.transform.position.x;
+		Assert.Equal(0.8f, enemyIK.solvers.lookAt.IKPositionWeight, 1);
 		Scene.Run(2);
 		Assert.Equal((FSMState.ChasePlayer, FSMState.MoveAround), (player.currentState, enemy.currentState));
 		Assert.True(scene.normalCamera.activeSelf);
