@@ -26,10 +26,10 @@ public class MoveTowardsTarget : MonoBehaviour {
 	void Update () {
 		
 		if (playerFsm.currentlyAttacking && distanceToMoveTowardsTarget > 0) {
-			Vector3 targetDistance = transform.position + transform.forward*distanceToMoveTowardsTarget;
+			Vector3 targetPosition = transform.position + transform.forward*distanceToMoveTowardsTarget;
 			// Lerp by speed*deltaTime to a point always distanceToMove ahead gives a steady step:
 			// speed 2, distance 0.4 at 60 fps moves about 0.013 units per frame.
-			transform.position = Vector3.Lerp (transform.position, targetDistance, speedToReachTarget * Time.deltaTime);;
+			transform.position = Vector3.Lerp (transform.position, targetPosition, speedToReachTarget * Time.deltaTime);
 		}
 
 	}
