@@ -63,7 +63,6 @@ public class TakeDown : MonoBehaviour {
 		// Pulls the player toward toMoveTo at 2*deltaTime of the remaining gap per frame and snaps
 		// rotation outright.
 		if(movingForward){
-			Vector3 position = toMoveTo.position;
 			playerEffected.transform.position = Vector3.Lerp(playerEffected.transform.position, toMoveTo.position, 2*Time.deltaTime);
 			playerEffected.transform.rotation = toMoveTo.rotation;
 		}
@@ -214,7 +213,7 @@ public class TakeDown : MonoBehaviour {
 		}
 
 		// Returns the pelvis offset to zero from the (0.18, -0.45, 0) set at start.
-		DOTween.To(()=> playerBipedIK.solvers.pelvis.positionOffset, x=> playerBipedIK.solvers.pelvis.positionOffset = x, new Vector3(0,0,0), 1);
+		DOTween.To(()=> playerBipedIK.solvers.pelvis.positionOffset, x=> playerBipedIK.solvers.pelvis.positionOffset = x, Vector3.zero, 1);
 		
 		BipedIK enemyBipedIK = enemyFsm.GetComponent<BipedIK>();
 
